@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public class SGN_AllLevelsCompleted : Zenject.Signal<SGN_AllLevelsCompleted> {}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 建議使用耳機畫面
+/// </summary>
+public class UIMenu00UseEarPhoneSuggestionView : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace com.syderex.Helper
+{
+	public class AsyncProcessor : MonoBehaviour {
+
+	}
+}

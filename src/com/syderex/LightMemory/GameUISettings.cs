@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+namespace com.syderex.LightMemory{
+	/// <summary>
+	/// Serialized inside GameSettingsInstaller, which binds it, and filled in the inspector.
+	/// </summary>
+	[Serializable]
+	public class GameUISettings
+	{
+		public Sprite imgKeySprite;
+		public Sprite[] imgStarSprites;
+
+	}
+
+
+}
