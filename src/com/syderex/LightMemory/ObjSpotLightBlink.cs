@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zenject;
 
 namespace com.syderex.LightMemory
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zenject;
 using System.Collections;
 
 namespace com.syderex.LightMemory
