@@ -321,8 +321,27 @@ namespace com.syderex.LightMemory
 		
 		}
 		
+		/// <summary>
+		/// The lowest and the highest Player swap places (a lone player is both), with collisions
+		/// off until play resumes 0.5 s later.
+		/// </summary>
 		public void DoExchangePlayer(){
-			
+			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+			lower_obj = players[0];
+			upper_obj = players[0];
+			foreach (GameObject player in players) {
+				if (player.transform.position.y < lower_obj.transform.position.y) {lower_obj = player;}
+				if (player.transform.position.y > upper_obj.transform.position.y) {upper_obj = player;}
+			}
+			pos01 = lower_obj.transform.position;
+			pos02 = upper_obj.transform.position;
+
+			lower_obj.GetComponent<CharacterController>().detectCollisions = false;
+			upper_obj.GetComponent<CharacterController>().detectCollisions = false;
+			lower_obj.transform.position = pos02;
+			upper_obj.transform.position = pos01;
+
+			im_AsyncProcessor.StartCoroutine(WaitForResumePlayer());
 		}
 		
 		IEnumerator WaitForResumePlayer()

@@ -24,15 +24,15 @@ namespace com.syderex.LightMemory
 
 
 		/// <summary>
-		/// Seeds the countdown with timeOfLightOff, so the first lit phase after the start delay
-		/// lasts timeOfLightOff, not timeOfLightOn.
+		/// Seeds the countdown with timeOfLightOn, since the line comes on lit after the start
+		/// delay.
 		/// </summary>
 		void Start()
 		{
 			//雷射音效
 			mAudioLignting = GetComponent<AudioSource>();
 
-			mTimeCounterVal = timeOfLightOff;
+			mTimeCounterVal = timeOfLightOn;
 			StartCoroutine(DelayAndStart());
 		}
 

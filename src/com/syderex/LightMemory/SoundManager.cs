@@ -150,9 +150,17 @@ namespace com.syderex.LightMemory{
 
 		}
 
+		/// <summary>
+		/// Tracks load from Resources by name on first use, as Awake loads the effects, and play
+		/// looping on the music source.
+		/// </summary>
 		public void PlayBgMusic(ESoundBgMusic bg_music){
-			
-
+			if (!bgMusicPool.ContainsKey (bg_music)) {
+				bgMusicPool.Add (bg_music, Resources.Load ("_Audios/BgMusic/" + bg_music) as AudioClip);
+			}
+			bgAudioSource.clip = bgMusicPool [bg_music];
+			bgAudioSource.loop = true;
+			bgAudioSource.Play ();
 		}
 
 
