@@ -141,7 +141,9 @@ namespace UnityEngine
 				transform = rect;
 				return Engine.Attach(this, rect);
 			}
-			return Engine.Attach(this, (Component)Activator.CreateInstance(type, true));
+			var component = (Component)Activator.CreateInstance(type, true);
+			Engine.CreateSerializedFields(component);
+			return Engine.Attach(this, component);
 		}
 
 		public bool CompareTag(string t) { return tag == t; }

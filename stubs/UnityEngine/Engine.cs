@@ -12,6 +12,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 1f / 60f;
+		/// <summary>A wait of whole frames ends on its last frame, whatever the rounding of the clock.</summary>
+		const float TimeTolerance = 1e-4f;
 		internal const string KeptScene = "DontDestroyOnLoad";
 
 		internal static readonly List<GameObject> sRoots = new List<GameObject>();
@@ -108,7 +110,7 @@ namespace UnityEngine
 			RunRoutines();
 			foreach (var item in sDestroyQueue.ToList())
 			{
-				if (item.Value > Time.time) continue;
+				if (item.Value > Time.time + TimeTolerance) continue;
 				sDestroyQueue.Remove(item);
 				DestroyNow(item.Key);
 			}
@@ -381,7 +383,7 @@ namespace UnityEngine
 					sRoutines.Remove(r);
 					continue;
 				}
-				if (r.steppedAt == Time.frameCount || r.resumeAt > Time.time || (r.waitFor != null && !r.waitFor.isDone)) continue;
+				if (r.steppedAt == Time.frameCount || r.resumeAt > Time.time + TimeTolerance || (r.waitFor != null && !r.waitFor.isDone)) continue;
 				if (sRoutines.Contains(r)) Step(r);
 			}
 		}
@@ -479,6 +481,23 @@ namespace UnityEngine
 				}
 			}
 			return copy;
+		}
+
+		/// <summary>As the engine's serializer does, a new script gets its serialized classes and arrays made.</summary>
+		internal static void CreateSerializedFields(Component c)
+		{
+			for (Type type = c.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+			{
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.GetValue(c) != null) continue;
+					if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType) && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+					{
+						f.SetValue(c, Activator.CreateInstance(f.FieldType));
+					}
+				}
+			}
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)

@@ -12,9 +12,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1f;
-		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 
@@ -23,14 +21,19 @@ namespace UnityEngine
 		{
 			frameCount++;
 			deltaTime = Engine.FrameTime * timeScale;
-			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
+			sTime += deltaTime;
+			sSinceLoad += deltaTime;
 		}
+
+		static double sTime, sSinceLoad;
+		public static float time { get { return (float)sTime; } }
+		public static float timeSinceLevelLoad { get { return (float)sSinceLoad; } internal set { sSinceLoad = value; } }
 
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			time = deltaTime = timeSinceLevelLoad = 0f;
+			deltaTime = 0f;
+			sTime = sSinceLoad = 0;
 			frameCount = 0;
 		}
 	}
