@@ -198,7 +198,8 @@ namespace LightMemory.Example
 						if (v != null && (v is string || v.GetType().IsPrimitive || v.GetType().IsEnum || v is Vector3 || v is Color)) {fields.Add(f.Name.Replace("<", "").Replace(">k__BackingField", "") + "=" + v);}
 					}
 				}
-				lines.Add("  " + c.GetType().Name + (fields.Count > 0 ? ": " + string.Join(" ", fields) : ""));
+				bool disabled = c is Behaviour && !((Behaviour)c).enabled;
+				lines.Add("  " + c.GetType().Name + (disabled ? " (disabled)" : "") + (fields.Count > 0 ? ": " + string.Join(" ", fields) : ""));
 			}
 			lines.Add("  children: " + string.Join(", ", go.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name)));
 			return string.Join(Environment.NewLine, lines);

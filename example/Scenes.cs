@@ -140,9 +140,9 @@ namespace LightMemory.Example
 			return Prefab<KMUIDialog>("KMUIDialog").gameObject;
 		}
 
-		static GameObject LampPrefab()
+		static GameObject LampPrefab(string name)
 		{
-			GameObject lamp = Engine.CreatePrefab("lamp");
+			GameObject lamp = Engine.CreatePrefab(name);
 			lamp.AddComponent<LightSprite>();
 			return lamp;
 		}
@@ -298,19 +298,19 @@ namespace LightMemory.Example
 				h.curCanvas = h.gameObject.AddComponent<Canvas>();
 			}).gameObject;
 			Button(Place<ObjButtonGlobalAmbientLightTimeCounter>("timeCounterButton", 21, 0, b => b.hudCounterPrefab = hud).triggerArea);
-			GameObject lamp = LampPrefab();
 			Button(Place<ObjButtonUserAmbientLight>("lampButton", 24, 0, b => {
-				b.lightPrefab = lamp;
+				b.lightPrefab = LampPrefab("lamp");
 				b.lightPos = new Vector3(0, 3, 0);
 			}).triggerArea);
 			var lever = Place<ObjHandlerUserLight>("lever", 27, 0, h => {
-				h.lightPrefab = lamp;
+				h.lightPrefab = LampPrefab("leverLamp");
 				h.lightPos = new Vector3(0, 3, 0);
 			});
 			Button(lever.triggerAreaObj.transform);
 			Trigger(lever.triggerAreaObj.transform);
 
-			Place<ObjGlobalAmbientLightBlink>("globalLightBlink", 30, 5);
+			// Off for its first 30 s, so that the light buttons can be tried first.
+			Place<ObjGlobalAmbientLightBlink>("globalLightBlink", 30, 5, b => b.timeOfLightOff = 30);
 			Place<ObjSpotLightBlink>("spotLightBlink", 33, 5);
 			Place<ObjLightMovingPingPong>("movingLight", 36, 5, m => {
 				m.moveOffset = new Vector3(4, 0, 0);
@@ -337,6 +337,7 @@ namespace LightMemory.Example
 			var old = Place<PlayerController_Old>("oldPlayer", -30, 0, p => {
 				p.gameObject.AddComponent<Rigidbody2D>();
 				p.gameObject.AddComponent<Collider2D>();
+				p.speedForce = 5;
 				p.radiuss = 0.3f;
 				p.jumpVector = new Vector2(0, 300);
 				p.groundLayer = 1 << 8;
