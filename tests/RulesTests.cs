@@ -75,6 +75,18 @@ namespace LightMemory.Tests
 		}
 
 		[Fact]
+		public void AfterLevelTenComesTheNextChaptersFirstLevel()
+		{
+			GlobalManager.Init();
+			GlobalManager.curSmallLevelNum = 9;
+			GlobalManager.GotoNextLevel();
+			Assert.Equal("Level1-10", GlobalManager.curLevelName);
+			GlobalManager.GotoNextLevel();
+			Assert.Equal("Level2-1", GlobalManager.curLevelName);
+			Assert.Equal(1, GlobalManager.curSmallLevelNum);
+		}
+
+		[Fact]
 		public void WindowsShowOneAtATimeAndGoBack()
 		{
 			KMUIWindow.InitAll();
