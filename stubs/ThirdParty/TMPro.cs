@@ -8,7 +8,6 @@ namespace TMPro
 
 	public struct TMP_CharacterInfo
 	{
-		public char character;
 		public int materialReferenceIndex;
 		public int vertexIndex;
 		public bool isVisible;
@@ -66,7 +65,6 @@ namespace TMPro
 			{
 				mTextInfo.characterInfo[i] = new TMP_CharacterInfo
 				{
-					character = m_text[i],
 					vertexIndex = i * 4,
 					isVisible = !char.IsWhiteSpace(m_text[i])
 				};

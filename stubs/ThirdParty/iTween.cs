@@ -6,7 +6,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum LoopType { none, loop, pingPong }
-	public enum EaseType { linear, easeInOutQuad }
+	public enum EaseType { linear }
 
 	Vector3 mFrom, mTo;
 	float mTime, mElapsed;

@@ -20,7 +20,6 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
 		public Vector3 moveDirection;
 		public Vector3 normal;
@@ -50,7 +49,6 @@ namespace UnityEngine
 			transform.position = p;
 			foreach (ControllerColliderHit hit in mHits.ToList())
 			{
-				hit.controller = this;
 				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
 			}
 			mHits.Clear();
@@ -112,15 +110,12 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
-
 		public void Play()
 		{
-			isPlaying = true;
 			Debug.Log(string.Format("[sound] {0} volume {1}{2}", clip == null ? "(no clip)" : clip.name, volume, loop ? " loop" : ""));
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 
 		public void PlayOneShot(AudioClip oneShot)
 		{
@@ -156,11 +151,7 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
-	public class SpriteRenderer : Behaviour
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
+	public class SpriteRenderer : Behaviour { }
 
 	public class LineRenderer : Behaviour
 	{
@@ -182,10 +173,7 @@ namespace UnityEngine
 
 	public class Canvas : Behaviour { }
 
-	public class CanvasGroup : Component
-	{
-		public float alpha = 1f;
-	}
+	public class CanvasGroup : Component { }
 }
 
 namespace UnityEngine

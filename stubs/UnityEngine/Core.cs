@@ -63,8 +63,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -227,7 +225,6 @@ namespace UnityEngine
 		public Transform parent { get { return mParent; } set { SetParent(value); } }
 		public Transform root { get { return mParent == null ? this : mParent.root; } }
 		public int childCount { get { return mChildren.Count; } }
-		public Transform GetChild(int index) { return mChildren[index]; }
 
 		public Vector3 position
 		{
@@ -260,9 +257,6 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-		/// <summary>The direct child with that name, or null.</summary>
-		public Transform Find(string childName) { return mChildren.FirstOrDefault(c => c.name == childName); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{

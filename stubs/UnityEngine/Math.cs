@@ -17,12 +17,9 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
@@ -65,8 +62,6 @@ namespace UnityEngine
 		{
 			return Axis(0, 1, 0, e.y) * Axis(1, 0, 0, e.x) * Axis(0, 0, 1, e.z);
 		}
-
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 
 		static Quaternion Axis(float ax, float ay, float az, float degrees)
 		{
@@ -149,9 +144,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random sRandom = new System.Random();
-
-		public static void InitState(int seed) { sRandom = new System.Random(seed); }
+		static readonly System.Random sRandom = new System.Random();
 
 		/// <summary>Whole numbers from min up to, not including, max.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }

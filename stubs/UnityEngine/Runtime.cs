@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 
 		/// <summary>A fixed step of 1/60 s, scaled by timeScale.</summary>
 		internal static void BeginFrame()
@@ -100,7 +99,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 
@@ -176,8 +174,6 @@ namespace UnityEngine
 		{
 			return Values.ContainsKey(key) ? Values[key] : defaultValue;
 		}
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static void Save()
 		{

@@ -17,8 +17,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> mListeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { mListeners.Add(call); }
-		public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
-		public void RemoveAllListeners() { mListeners.Clear(); }
 		public void Invoke() { foreach (UnityAction a in mListeners.ToArray()) a(); }
 
 		internal override UnityEventBase Copy()
@@ -33,7 +31,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0>> mListeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
-		public void RemoveAllListeners() { mListeners.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in mListeners.ToArray()) a(arg0); }
 
 		internal override UnityEventBase Copy()
