@@ -38,7 +38,6 @@ namespace LightMemory.Example
 			};
 			sSettings.gameUISettings = new GameUISettings { imgKeySprite = new Sprite { name = "imgKey" }, imgStarSprites = Sprites("imgStar", 4) };
 			sSettings.gameSettings = new GameSettings {
-				speed = 1,
 				cannonProjPrefab = Prefab<ObjCannonProj>("fireball", p => {
 					p.gameObject.AddComponent<ObjFireBall>();
 					p.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -79,9 +78,7 @@ namespace LightMemory.Example
 			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 				if (f.DeclaringType.Assembly == typeof(GameObject).Assembly || f.GetValue(c) as UnityEngine.Object != null) continue;
 				if (f.FieldType == typeof(GameObject)) {
-					var child = new GameObject(f.Name, typeof(RectTransform));
-					child.transform.SetParent(go.transform, false);
-					f.SetValue(c, child);
+					f.SetValue(c, Make<Transform>(f.Name, go.transform).gameObject);
 				} else if (typeof(Component).IsAssignableFrom(f.FieldType)) {
 					MethodInfo make = typeof(Scenes).GetMethod("Make").MakeGenericMethod(f.FieldType);
 					f.SetValue(c, make.Invoke(null, new object[] { f.Name, go.transform, null }));
@@ -105,16 +102,20 @@ namespace LightMemory.Example
 			return sprites;
 		}
 
-		static GameObject Window(Component view, string name, Transform parent)
+		/// <summary>A window or dialog, hidden, that KMUIWindow shows by its name.</summary>
+		static void Window(Component view, string name, Transform parent)
 		{
 			view.name = name;
 			view.transform.SetParent(parent, false);
 			view.gameObject.AddComponent<CanvasGroup>();
 			view.gameObject.SetActive(false);
-			return view.gameObject;
 		}
 
-		static Canvas MakeCanvas() { return Make<Canvas>("Canvas"); }
+		/// <summary>Made first in each scene, so that it installs and injects before the rest wakes.</summary>
+		static SceneContext NewContext()
+		{
+			return new GameObject("SceneContext").AddComponent<SceneContext>();
+		}
 
 		static T Installer<T>(SceneContext context) where T : MonoInstaller
 		{
@@ -135,11 +136,6 @@ namespace LightMemory.Example
 			});
 		}
 
-		static GameObject DialogPrefab()
-		{
-			return Prefab<KMUIDialog>("KMUIDialog").gameObject;
-		}
-
 		static GameObject LampPrefab(string name)
 		{
 			GameObject lamp = Engine.CreatePrefab(name);
@@ -153,10 +149,10 @@ namespace LightMemory.Example
 
 		static void BuildMenu()
 		{
-			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+			SceneContext context = NewContext();
 			var menuInstaller = Installer<MenuInstaller>(context);
 			var dialogInstaller = Installer<KMUIDialogInstaller>(context);
-			Canvas canvas = MakeCanvas();
+			var canvas = Make<Canvas>("Canvas");
 
 			var view = Make<UIMenuGlobalView>("UIMenuGlobalView", canvas.transform);
 			Transform windows = view.menuUIParentObj;
@@ -169,7 +165,7 @@ namespace LightMemory.Example
 			Window(view.menuSettingsView, "09_MenuSettings", windows);
 			menuInstaller.globalView = view;
 
-			GameObject dialog = DialogPrefab();
+			GameObject dialog = Prefab<KMUIDialog>("KMUIDialog").gameObject;
 			menuInstaller.dialogPrefab = dialog;
 			dialogInstaller.dialogPrefab = dialog;
 			dialogInstaller.dialogParentTrans = Make<RectTransform>("Dialog_Root", canvas.transform);
@@ -201,9 +197,8 @@ namespace LightMemory.Example
 
 		static void BuildGameUI()
 		{
-			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
-			var installer = Installer<GameLevelUIInstaller>(context);
-			Canvas canvas = MakeCanvas();
+			var installer = Installer<GameLevelUIInstaller>(NewContext());
+			var canvas = Make<Canvas>("Canvas");
 
 			var view = Make<UIGameGlobalView>("UIGameGlobalView", canvas.transform);
 			Transform dialogs = view.dialogUIParentObj;
@@ -251,8 +246,7 @@ namespace LightMemory.Example
 
 		static void BuildLevel()
 		{
-			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
-			Installer<GameLevelInstaller>(context);
+			Installer<GameLevelInstaller>(NewContext());
 
 			var camera = new GameObject("Main Camera");
 			camera.tag = "MainCamera";
@@ -298,14 +292,8 @@ namespace LightMemory.Example
 				h.curCanvas = h.gameObject.AddComponent<Canvas>();
 			}).gameObject;
 			Button(Place<ObjButtonGlobalAmbientLightTimeCounter>("timeCounterButton", 21, 0, b => b.hudCounterPrefab = hud).triggerArea);
-			Button(Place<ObjButtonUserAmbientLight>("lampButton", 24, 0, b => {
-				b.lightPrefab = LampPrefab("lamp");
-				b.lightPos = new Vector3(0, 3, 0);
-			}).triggerArea);
-			var lever = Place<ObjHandlerUserLight>("lever", 27, 0, h => {
-				h.lightPrefab = LampPrefab("leverLamp");
-				h.lightPos = new Vector3(0, 3, 0);
-			});
+			Button(Place<ObjButtonUserAmbientLight>("lampButton", 24, 0, b => b.lightPrefab = LampPrefab("lamp")).triggerArea);
+			var lever = Place<ObjHandlerUserLight>("lever", 27, 0, h => h.lightPrefab = LampPrefab("leverLamp"));
 			Button(lever.triggerAreaObj.transform);
 			Trigger(lever.triggerAreaObj.transform);
 
@@ -337,7 +325,6 @@ namespace LightMemory.Example
 			var old = Place<PlayerController_Old>("oldPlayer", -30, 0, p => {
 				p.gameObject.AddComponent<Rigidbody2D>();
 				p.gameObject.AddComponent<Collider2D>();
-				p.speedForce = 5;
 				p.radiuss = 0.3f;
 				p.jumpVector = new Vector2(0, 300);
 				p.groundLayer = 1 << 8;

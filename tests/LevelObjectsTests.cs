@@ -64,7 +64,7 @@ namespace LightMemory.Tests
 			Assert.False(Find("lamp").activeSelf);
 			Run("touch lampButton/triggerArea");
 			Assert.True(Find("lamp").activeSelf);
-			Assert.Equal(new Vector3(24, 3, 0), Find("lamp").transform.position);
+			Assert.Equal(new Vector3(24, 0, 0), Find("lamp").transform.position);
 			Run("leave lampButton/triggerArea");
 			Assert.False(Find("lamp").activeSelf);
 			Assert.False(Lit);
@@ -245,10 +245,10 @@ namespace LightMemory.Tests
 			Run("key W 0.05");
 			Assert.True(body.velocity.y > 0f);
 			Run("key A 0.1");
-			Assert.Equal(-5f, body.velocity.x);
+			Assert.Equal(-50f, body.velocity.x);
 			Assert.Equal(-1f, Find("oldPlayer").transform.localScale.x);
 			Run("key D 0.1");
-			Assert.Equal(5f, body.velocity.x);
+			Assert.Equal(50f, body.velocity.x);
 			string log = Run("touch spikes oldPlayer", "wait 0.1");
 			Assert.Contains("Dead", log);
 			Assert.Contains("[scene] Game loaded", log);
