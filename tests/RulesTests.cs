@@ -60,6 +60,17 @@ namespace LightMemory.Tests
 		}
 
 		[Fact]
+		public void DamagedSavedProgressIsSkippedEntryByEntry()
+		{
+			PlayerPrefs.SetString("SMALL_LEVEL_DATA", "1_1:1,1,x;nonsense;9_9:1,1,3;1_2:1,1;1_3:1,1,2");
+			var config = new ConfigManager();
+			Assert.True(config.IsSmallLevelFinish(1, 1));
+			Assert.Equal(0, config.GetSmallLevelStarCount(1, 1));
+			Assert.False(config.smallLevelData["1_2"].isUnlocked);
+			Assert.Equal(2, config.GetSmallLevelStarCount(1, 3));
+		}
+
+		[Fact]
 		public void PurchasesUnlockAndSingleValuesSave()
 		{
 			var config = new ConfigManager();
