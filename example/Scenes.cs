@@ -239,7 +239,8 @@ namespace LightMemory.Example
 			c.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		}
 
-		static void Button(Component triggerArea)
+		/// <summary>A button's trigger area, with the animation the button plays on it.</summary>
+		static void PressArea(Component triggerArea)
 		{
 			triggerArea.gameObject.AddComponent<Animation>();
 		}
@@ -285,16 +286,16 @@ namespace LightMemory.Example
 				p.oneTripTime = 2;
 			});
 
-			Button(Place<ObjButtonGlobalAmbientLight>("globalLightButton", 15, 0).triggerArea);
-			Button(Place<ObjButtonGlobalAmbientLightBlink>("blinkLightButton", 18, 0).triggerArea);
+			PressArea(Place<ObjButtonGlobalAmbientLight>("globalLightButton", 15, 0).triggerArea);
+			PressArea(Place<ObjButtonGlobalAmbientLightBlink>("blinkLightButton", 18, 0).triggerArea);
 			GameObject hud = Prefab<UIHUD_CircleTimeCounter>("hudCounter", h => {
 				h.hudRectTransform = (RectTransform)h.transform;
 				h.curCanvas = h.gameObject.AddComponent<Canvas>();
 			}).gameObject;
-			Button(Place<ObjButtonGlobalAmbientLightTimeCounter>("timeCounterButton", 21, 0, b => b.hudCounterPrefab = hud).triggerArea);
-			Button(Place<ObjButtonUserAmbientLight>("lampButton", 24, 0, b => b.lightPrefab = LampPrefab("lamp")).triggerArea);
+			PressArea(Place<ObjButtonGlobalAmbientLightTimeCounter>("timeCounterButton", 21, 0, b => b.hudCounterPrefab = hud).triggerArea);
+			PressArea(Place<ObjButtonUserAmbientLight>("lampButton", 24, 0, b => b.lightPrefab = LampPrefab("lamp")).triggerArea);
 			var lever = Place<ObjHandlerUserLight>("lever", 27, 0, h => h.lightPrefab = LampPrefab("leverLamp"));
-			Button(lever.triggerAreaObj.transform);
+			PressArea(lever.triggerAreaObj.transform);
 			Trigger(lever.triggerAreaObj.transform);
 
 			// Off for its first 30 s, so that the light buttons can be tried first.

@@ -272,9 +272,8 @@ namespace LightMemory.Tests
 		{
 			foreach (string name in new[] { "touchPadLeft", "touchPadRight" })
 			{
-				GameObject pad = Find(name);
-				FieldInfo pressed = pad.GetComponents<MonoBehaviour>()[0].GetType().GetField("mIsPressed", BindingFlags.NonPublic | BindingFlags.Instance);
-				object script = pad.GetComponents<MonoBehaviour>()[0];
+				object script = Find(name).GetComponents<MonoBehaviour>()[0];
+				FieldInfo pressed = script.GetType().GetField("mIsPressed", BindingFlags.NonPublic | BindingFlags.Instance);
 				var data = new PointerEventData();
 				((IPointerEnterHandler)script).OnPointerEnter(data);
 				Assert.True((bool)pressed.GetValue(script));
