@@ -56,7 +56,7 @@ namespace LightMemory.Example
 					return Press(Find(arg), Seconds(words[2]));
 				case "touch":
 				case "leave":
-					return Touch(Find(arg), words.Length > 2 ? Find(words[2]) : GameObject.FindGameObjectsWithTag("Player")[0], words[0] == "touch");
+					return Touch(Find(arg), words.Length > 2 ? Find(words[2]) : Find("Player"), words[0] == "touch");
 				case "land":
 					return Land(Find(arg));
 				case "show":
@@ -153,7 +153,7 @@ namespace LightMemory.Example
 		/// <summary>The player's controller lands on the object from above at its next move.</summary>
 		static string Land(GameObject target)
 		{
-			var player = GameObject.FindGameObjectsWithTag("Player")[0].GetComponent<CharacterController>();
+			var player = Find("Player").GetComponent<CharacterController>();
 			player.AddHit(new ControllerColliderHit {
 				collider = target.GetComponent<Collider>(),
 				moveDirection = new Vector3(0, -1, 0),

@@ -258,6 +258,7 @@ namespace LightMemory.Example
 				p.tag = "Player";
 				p.gameObject.AddComponent<CharacterController>();
 			});
+			Place<CharacterController>("upperPlayer", 2, 5, c => c.tag = "Player");
 
 			Trigger(Place<ObjStar>("star", 3, 1));
 			Trigger(Place<ObjKey>("key", 6, 1));

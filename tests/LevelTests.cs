@@ -279,10 +279,7 @@ namespace LightMemory.Tests
 		{
 			StartGame();
 			OpenLevel();
-			var upper = new GameObject("upperPlayer");
-			upper.tag = "Player";
-			upper.AddComponent<CharacterController>();
-			upper.transform.position = new Vector3(2, 5, 0);
+			GameObject upper = Find("upperPlayer");
 			Run("click btnClose", "key X 0.05");
 			Assert.Equal(new Vector3(2, 5, 0), Player.transform.position);
 			Assert.Equal(new Vector3(0, 0, 0), upper.transform.position);
