@@ -86,6 +86,10 @@ namespace LightMemory.Tests
 			Assert.Equal(-1f, Player.transform.localScale.y);
 			Run("wait 0.5");
 			Assert.True(Player.transform.position.y > 1f);
+			Run("wait 1");
+			Assert.Equal(10f, Player.transform.position.y);
+			Run("key Space 0.1");
+			Assert.True(Player.transform.position.y < 9.5f);
 			Game.ChangePlayerGravity(Player);
 			Assert.False(controller.movement.isInverseGravity);
 			Assert.Equal(4f, controller.jump.height);
@@ -93,7 +97,7 @@ namespace LightMemory.Tests
 			var belt = new GameObject("ConveyorBelt");
 			belt.tag = "MovingPlatform";
 			belt.AddComponent<BoxCollider>();
-			Run("wait 1");
+			Run("wait 2");
 			controller.SetConveyorBeltMovingDistance(false);
 			float x = Player.transform.position.x;
 			Run("land ConveyorBelt");
@@ -139,7 +143,7 @@ namespace LightMemory.Tests
 			Assert.Contains("[sound] sound_getkey", Run("touch key"));
 			Assert.True(Game.hasGetKey);
 			Assert.Equal("imgKey", Get<Image>("imgKey").sprite.name);
-			Assert.True(Find("destination/destFX").activeSelf && Find("destination/destCompleteFX").activeSelf);
+			Assert.True(Find("destination/destFX").activeSelf && !Find("destination/destCompleteFX").activeSelf);
 			Assert.Throws<System.ArgumentException>(() => Find("key"));
 		}
 
@@ -170,14 +174,13 @@ namespace LightMemory.Tests
 			StartGame(c => c.FinishAndUnlockNextLevel(1, 1, 0));
 			OpenLevel(1, 2);
 			Win();
-			Run("wait 3.6");
-			Assert.False(Find("02_GameUI_GameSucceed/btnNextLevel").activeSelf);
-			Run("wait 0.6");
-			Assert.True(Find("02_GameUI_GameSucceed/btnNextLevel").activeSelf);
-			Run("wait 1.2");
+			Run("wait 5.4");
 			Assert.Empty(ShownWindows());
 			Run("wait 0.2");
 			Assert.Equal(new[] { "02_GameUI_GameSucceed" }, ShownWindows());
+			Assert.False(Find("02_GameUI_GameSucceed/btnNextLevel").activeSelf);
+			Run("wait 0.6");
+			Assert.True(Find("02_GameUI_GameSucceed/btnNextLevel").activeSelf);
 		}
 
 		[Theory]

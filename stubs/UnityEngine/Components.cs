@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's built-in components: colliders, CharacterController, rigidbodies,
 // Physics2D, audio, animation, meshes, line and sprite renderers, particles, canvases. Plain: no
-// physics engine and no renderer. The only ground is a floor at y = 0; collisions are reported by
-// the host program.
+// physics engine and no renderer. The only walls are a floor at y = 0 and a ceiling at y = 10;
+// collisions are reported by the host program.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -35,7 +35,8 @@ namespace UnityEngine
 		/// <summary>For the host: a contact the next Move reports, as the physics engine would.</summary>
 		public void AddHit(ControllerColliderHit hit) { mHits.Add(hit); }
 
-		/// <summary>Moves the transform; the floor at y = 0 stops a downward move and grounds it.</summary>
+		/// <summary>Moves the transform; the floor at y = 0 stops a downward move and grounds it, the
+		/// ceiling at y = 10 stops an upward one.</summary>
 		public CollisionFlags Move(Vector3 motion)
 		{
 			Vector3 p = transform.position + motion;
@@ -44,6 +45,11 @@ namespace UnityEngine
 			{
 				p.y = 0f;
 				flags = CollisionFlags.Below;
+			}
+			else if (p.y >= 10f && motion.y >= 0f)
+			{
+				p.y = 10f;
+				flags = CollisionFlags.Above;
 			}
 			isGrounded = flags == CollisionFlags.Below;
 			transform.position = p;

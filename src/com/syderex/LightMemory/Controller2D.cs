@@ -264,8 +264,8 @@ public class Controller2D : MonoBehaviour {
 		{
 			// Here gravity holds a negative value (ChangePlayerGravity negates it), so subtracting
 			// it accelerates upward. Min caps that upward speed at maxFallSpeed. Example: gravity
-			// -20 at dt 0.02 adds +0.4 per frame.
-			if (controller.isGrounded)
+			// -20 at dt 0.02 adds +0.4 per frame. The ceiling is the ground here (IsGrounded).
+			if (IsGrounded())
 			{
 				movement.verticalSpeed = 0.0f;
 				jump.canDoubleJump = false;
@@ -438,7 +438,7 @@ public class Controller2D : MonoBehaviour {
 			}
 		
 		// Landing ends jump and double-jump state and sends DidLand.
-		if (controller.isGrounded) {
+		if (IsGrounded()) {
 			movement.inAirVelocity = Vector3.zero;
 			
 			if (jump.jumping || jump.doubleJumping) {
@@ -583,9 +583,12 @@ public class Controller2D : MonoBehaviour {
 		canControl = controllable;
 	}
 	
+	/// <summary>
+	/// Under inverted gravity the player stands against the ceiling, so touching it counts.
+	/// </summary>
 	public bool IsGrounded(){
 		
-		return controller.isGrounded;
+		return movement.isInverseGravity ? IsTouchingCeiling() : controller.isGrounded;
 	}
 }
 

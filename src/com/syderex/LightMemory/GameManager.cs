@@ -169,6 +169,7 @@ namespace com.syderex.LightMemory
 			// Set before the delayed popup so a later LevelFailed call is ignored.
 			isPlayerWin = true;
 			isPlaying = false;
+			if (objDestination != null) {objDestination.GetComponent<ObjDestination>().SetDestFX(true);}
 
 			im_SoundManager.PlaySound(ESoundFX.sound_finishgate, false);			
 
@@ -227,9 +228,9 @@ namespace com.syderex.LightMemory
 		{
 			Debug.Log("Level Failed.");
 			
-			// Sound plays only if the level was still running. The state change and the delayed
-			// popup follow on every call that gets past the win check.
-			if (isPlayerWin){return;}
+			// Only the first failure after the start counts, and none after a win. Sound plays only
+			// if the level was still running.
+			if (isPlayerWin || isPlayerDead){return;}
 			// Sound
 			if(isPlaying == true){im_SoundManager.PlaySound(ESoundFX.sound_failed, false);}
 				

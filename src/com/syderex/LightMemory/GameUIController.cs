@@ -99,7 +99,7 @@ namespace com.syderex.LightMemory
 
 		private IEnumerator WaitAndShowStarsSucc(float wait_time = 3){
 			WaitAndShowPanel(STR_GAMEUI_SUCCEED, wait_time);
-			yield return new WaitForSeconds(1);
+			yield return new WaitForSeconds(wait_time);
 			mUIGameDlgWinView.btnMenu.gameObject.SetActive(false);
 			mUIGameDlgWinView.btnRefresh.gameObject.SetActive(false);
 			mUIGameDlgWinView.btnNextLevel.gameObject.SetActive(false);

@@ -89,12 +89,12 @@ namespace com.syderex.LightMemory
 
         #region Public Methods
 
-        // called by GameManager to setup the dest light source.
+        // called by GameManager to setup the dest light source; the complete effect shows once won.
         public void SetDestFX(bool is_show)
         {
             destFX.SetActive(is_show);
             destFXPopup.SetActive(is_show);
-            destCompleteFX.SetActive(is_show);
+            destCompleteFX.SetActive(is_show && im_GameManager.isPlayerWin);
 
             if (is_show)
             {

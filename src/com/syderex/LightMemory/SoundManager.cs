@@ -174,8 +174,8 @@ namespace com.syderex.LightMemory{
 
 
 		/// <summary>
-		/// true sets effects to 1 and music to 0.5, and false mutes both. The resulting volumes are
-		/// copied to config and saved.
+		/// true sets effects to 1 and music to 0.5, and false mutes both. Config keeps music at the
+		/// value SetBgMusicVolume halves (1 or 0), and is saved.
 		/// </summary>
 		public void ToggleSound(bool isOff){
 			if (isOff) {
@@ -185,7 +185,7 @@ namespace com.syderex.LightMemory{
 				soundFXSource.volume = 0;
 				bgAudioSource.volume = 0;
 			}
-			mConfigManager.bgMusicVolume = bgAudioSource.volume;
+			mConfigManager.bgMusicVolume = isOff ? 1f : 0f;
 			mConfigManager.soundVolume = soundFXSource.volume;
 			mConfigManager.SaveAllConfig ();
 		}
