@@ -154,10 +154,10 @@ namespace com.syderex.LightMemory
 
             // Reapplied on every redraw so that a changed count takes effect.
             mLineRender.SetVertexCount(count);
-            for (int length = 0; length < count; length++)
+            for (int index = 0; index < count; index++)
             {
                 //Get this index's position
-                Vector3 tmpPos = transform.position + segment * length;
+                Vector3 tmpPos = transform.position + segment * index;
 
                 int middle = count / 2;
                 float gravity = 1;
@@ -168,7 +168,7 @@ namespace com.syderex.LightMemory
                 Vector3 sinDiff = new Vector3(Mathf.Sin(rotationZ) * diffY, -Mathf.Cos(rotationZ) * diffY, 0);
                 Vector3 finalPos = tmpPos + cosDiff + sinDiff;
 
-                mLineRender.SetPosition(length, finalPos);
+                mLineRender.SetPosition(index, finalPos);
             }
             
         }

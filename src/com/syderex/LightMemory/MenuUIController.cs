@@ -33,7 +33,7 @@ namespace com.syderex.LightMemory{
 		private UIMenuSmallLevelView mUIMenuSmallLevelView;
 		private UIMenuIAPStoreView mUIMenuIAPStoreView;
 		private UIMenuSettingsView mUIMenuSettingsView;
-		private UIMenuAboutUsView mUIMenuAobutUsView;
+		private UIMenuAboutUsView mUIMenuAboutUsView;
 
 		private const string STR_MENU_00USE_EAR_PHONE = "00_UseEarPhoneSuggestion";
 
@@ -61,7 +61,7 @@ namespace com.syderex.LightMemory{
 			mUIMenuSmallLevelView = _menu_small_level_view;
 			mUIMenuIAPStoreView = _menu_iap_store_view;
 			mUIMenuSettingsView = _menu_settings_view;
-			mUIMenuAobutUsView = _menu_about_us_view;
+			mUIMenuAboutUsView = _menu_about_us_view;
 		}
 
 		public void Initialize(){
@@ -148,8 +148,8 @@ namespace com.syderex.LightMemory{
 			// Back from the store returns to the previously shown window, not a fixed menu.
 			AddUIButtonListener (mUIMenuIAPStoreView.btnBack, ShowMenuGoBack);
 
-			AddUIButtonListener (mUIMenuAobutUsView.btnBack, ShowMenuMain);
-			AddUIButtonListener (mUIMenuAobutUsView.btn108GameLink, ShowMoreGames);
+			AddUIButtonListener (mUIMenuAboutUsView.btnBack, ShowMenuMain);
+			AddUIButtonListener (mUIMenuAboutUsView.btn108GameLink, ShowMoreGames);
 		}
 		#endregion
 
@@ -237,10 +237,10 @@ namespace com.syderex.LightMemory{
 			big_item_view.isInited = true;
 		}
 
-		private void DoBigLevelClick(int idx, bool is_locked) {
+		private void DoBigLevelClick(int idx, bool is_unlocked) {
 			im_SoundManager.PlaySoundUIButtonClick ();
 
-			if (is_locked) {
+			if (is_unlocked) {
 				ShowMenuSmallLevel (idx);
 			} else {
 				Debug.Log ("  MenuUIController.Instance.BtnBuyIAPKey(bigLevelNum);   ");

@@ -17,7 +17,7 @@ namespace com.syderex.LightMemory
 		private bool mIsDelaying = true;
 		private float mTimeCounterVal;
 		private bool mCurBlinkOnOff;
-		private AudioSource mAudioLignting;
+		private AudioSource mAudioLightning;
 
 		[Inject]
 		private GameManager im_GameManager;
@@ -30,7 +30,7 @@ namespace com.syderex.LightMemory
 		void Start()
 		{
 			//雷射音效
-			mAudioLignting = GetComponent<AudioSource>();
+			mAudioLightning = GetComponent<AudioSource>();
 
 			mTimeCounterVal = timeOfLightOn;
 			StartCoroutine(DelayAndStart());
@@ -90,9 +90,9 @@ namespace com.syderex.LightMemory
 			//雷射
 			lightningLine.SetOnOff(isOnOff);
 			if(isOnOff){
-				mAudioLignting.Play();
+				mAudioLightning.Play();
 			}else{
-				mAudioLignting.Stop();
+				mAudioLightning.Stop();
 			}
 		}
 	}
