@@ -74,14 +74,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return sHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 
-		public static bool GetKeyDown(string name)
-		{
-			if (name == "up") return GetKeyDown(KeyCode.UpArrow);
-			KeyCode key;
-			return Enum.TryParse(name, true, out key) && GetKeyDown(key);
-		}
-
-		public static bool GetButton(string button) { return button == "Jump" && GetKey(KeyCode.Space); }
 		public static bool GetButtonDown(string button) { return button == "Jump" && GetKeyDown(KeyCode.Space); }
 
 		public static float GetAxisRaw(string axis)

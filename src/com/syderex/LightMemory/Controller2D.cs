@@ -234,14 +234,6 @@ public class Controller2D : MonoBehaviour {
 		{
 			return;
 		}
-		bool grounded = UnityEngine.Input.GetButton("Jump") ||UnityEngine.Input.GetKey(KeyCode.UpArrow)|| Input.GetKeyDown("w");
-		
-		if (!canControl)
-		{
-			 grounded = false;
-		}
-		
-		
 		// Apply gravity
 		if(movement.isInverseGravity)
 		{

@@ -159,10 +159,8 @@ namespace com.syderex.LightMemory
                 //Get this index's position
                 Vector3 tmpPos = transform.position + segment * index;
 
-                int middle = count / 2;
-                float gravity = 1;
-                float diffX = UnityEngine.Random.Range(-0.06f, 0.06f) * gravity;
-                float diffY = UnityEngine.Random.Range(-0.12f, 0.12f) * gravity;
+                float diffX = UnityEngine.Random.Range(-0.06f, 0.06f);
+                float diffY = UnityEngine.Random.Range(-0.12f, 0.12f);
 
                 Vector3 cosDiff = new Vector3(Mathf.Cos(rotationZ) * diffX, Mathf.Sin(rotationZ) * diffX, 0);
                 Vector3 sinDiff = new Vector3(Mathf.Sin(rotationZ) * diffY, -Mathf.Cos(rotationZ) * diffY, 0);

@@ -88,7 +88,7 @@ namespace com.syderex.LightMemory
 
                 /////////////////////////////////
                 // hud
-                GameObject obj_hud = GameObject.Instantiate(hudCounterPrefab) as GameObject;
+                GameObject obj_hud = GameObject.Instantiate(hudCounterPrefab);
                 UIHUD_CircleTimeCounter hudCounter = obj_hud.GetComponent<UIHUD_CircleTimeCounter>();
                 hudCounter.Init(transform.position, timeOfLightOn);
             }

@@ -48,7 +48,7 @@ namespace com.syderex.LightMemory
         {
             // Created in Awake as a root object at a fixed world position, so it does not follow
             // the button if the button moves. It starts unlit.
-            mCurLight = GameObject.Instantiate(lightPrefab, transform.position + lightPos, Quaternion.identity) as GameObject;
+            mCurLight = GameObject.Instantiate(lightPrefab, transform.position + lightPos, Quaternion.identity);
             mCurLight.SetActive(false);
         }
 		// Use this for initialization

@@ -51,7 +51,7 @@ namespace com.syderex.LightMemory
         void Awake()
         {
             // Created in Awake as a root object at a fixed world position. It starts unlit.
-            mCurLight = GameObject.Instantiate(lightPrefab, transform.position + lightPos, Quaternion.identity) as GameObject;
+            mCurLight = GameObject.Instantiate(lightPrefab, transform.position + lightPos, Quaternion.identity);
             mCurLight.SetActive(false);
         }
 		// Use this for initialization

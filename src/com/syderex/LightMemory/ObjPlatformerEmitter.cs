@@ -27,7 +27,7 @@ namespace com.syderex.LightMemory
 			if( (Time.time - mLastShootTime)>shootInterval )
 			{
 				mLastShootTime=Time.time;
-				GameObject projectile = (GameObject)GameObject.Instantiate(objPlatformmerProjPrefab, projectileStartPos.transform.position, Quaternion.identity);
+				GameObject projectile = GameObject.Instantiate(objPlatformmerProjPrefab, projectileStartPos.transform.position, Quaternion.identity);
 				// The projectile copies the emitter's scale, so a mirrored emitter gives a
 				// mirrored projectile. The prefab needs ObjPlatformmerProj.
 				projectile.transform.localScale = this.transform.localScale;

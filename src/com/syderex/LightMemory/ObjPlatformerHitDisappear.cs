@@ -43,8 +43,7 @@ namespace com.syderex.LightMemory
 				disappearTime-=Time.deltaTime;
 				mBlinkCounter--;
 				if(mBlinkCounter<=0){
-					bool render_flag = objRenderer.enabled;
-					objRenderer.enabled = !render_flag;
+					objRenderer.enabled = !objRenderer.enabled;
 					mBlinkCounter = BLINK_INTERVAL;
 				}
 				// Destroys this whole object, trigger included, once disappearTime has counted

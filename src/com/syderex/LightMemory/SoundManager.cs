@@ -23,8 +23,7 @@ namespace com.syderex.LightMemory{
 		private static T GetRandomEnum<T>()
 		{
 			Array A = Enum.GetValues(typeof(T));
-			T V = (T)A.GetValue(UnityEngine.Random.Range(0, A.Length));
-			return V;
+			return (T)A.GetValue(UnityEngine.Random.Range(0, A.Length));
 		}
 
 		public SoundManager ()
@@ -144,9 +143,7 @@ namespace com.syderex.LightMemory{
 				ESoundBgMusic.music_Game4, ESoundBgMusic.music_Game5};
 			// Integer Range excludes the maximum, so idx is 0..4.
 			int idx = UnityEngine.Random.Range (0, bgMusicArr.Length);
-			var tempBgMusic = bgMusicArr [idx];
-
-			PlayBgMusic (tempBgMusic);
+			PlayBgMusic (bgMusicArr [idx]);
 
 		}
 
