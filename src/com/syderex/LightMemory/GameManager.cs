@@ -177,7 +177,7 @@ namespace com.syderex.LightMemory
 			im_ConfigManager.FinishAndUnlockNextLevel(GlobalManager.curBigLevelNum,GlobalManager.curSmallLevelNum,curStarCount);
 			
 			// Completed all levels
-			if(GlobalManager.curBigLevelNum>=8&&GlobalManager.curSmallLevelNum>=10)
+			if(GlobalManager.curBigLevelNum>=ConfigManager.BIG_LEVEL_COUNT&&GlobalManager.curSmallLevelNum>=ConfigManager.SMALL_LEVEL_COUNT)
 			{
 				im_AsyncProcessor.StartCoroutine(CompletedAllLevelsDelayShow());
 			}else{

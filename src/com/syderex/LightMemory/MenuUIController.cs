@@ -270,7 +270,7 @@ namespace com.syderex.LightMemory{
 
 			// The level items are rebuilt each time the list opens, one item per level 1..10.
 			mUIMenuSmallLevelView.uiSmallLevelParentObj.transform.Clear ();
-			for (int i = 1; i <= 10; i++) {
+			for (int i = 1; i <= ConfigManager.SMALL_LEVEL_COUNT; i++) {
 				var goSmallLevelItem = mUIMenuSmallLevelView.uiSmallLevelParentObj.AddChild (mUISettings.smallLevelItemPrefab);
 
 				UpdateLevelNumAndStar (goSmallLevelItem, GlobalManager.curBigLevelNum, i);
